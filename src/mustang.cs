@@ -138,7 +138,6 @@ public class mustang : MonoBehaviour
 
     public virtual void Start()
     {
-        keyControl = false;
         audio1.volume = 0;
         audioIdle1.volume = .3f;
         audioIdle1.Play();
