@@ -89,9 +89,10 @@ public class Game
 	static GUITexture Control(string name, Rect inset, Type script)
 	{
 		GameObject control = new GameObject(name);
-		control.AddComponent<GUITexture>().pixelInset = inset;
+		GUITexture texture = control.AddComponent<GUITexture>();
+		texture.pixelInset = inset;
 		control.AddComponent(script);
-		return control.GetComponent<GUITexture>();
+		return texture;
 	}
 
 	// Runs a line "N [key ...] [mouse X Y]" and gives the status line, or null for a line it can't read.

@@ -43,14 +43,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component
 		{
-			foreach (Component component in components)
-			{
-				if (component is T found)
-				{
-					return found;
-				}
-			}
-			return null;
+			return components.OfType<T>().FirstOrDefault();
 		}
 
 		public Transform transform { get { return GetComponent<Transform>(); } }
