@@ -33,8 +33,9 @@ public class SmoothFollowClose : MonoBehaviour {
     	distZ = Mathf.Cos((float)angleH) * 30;
     	distX = Mathf.Sin((float)angleH) * 30;
 
-        // Measured against diffZ alone, so the total offset is exactly 30 only when diffY is zero.
-        angleV = Mathf.Atan2((float)diffY, (float)diffZ);
+        // Measured against the horizontal distance, so the total offset is exactly 30 only when
+        // diffY is zero.
+        angleV = Mathf.Atan2((float)diffY, Mathf.Sqrt((float)(diffX * diffX + diffZ * diffZ)));
     	distY = Mathf.Sin((float)angleV) * 30;
 
   		Vector3 position = transform.position;

@@ -11,6 +11,7 @@ public class Timer : MonoBehaviour {
 
     public void Start() {
         period = 0.2f;
+        executeTime = Time.time;
     }
 
 		public void Update() {

@@ -408,9 +408,9 @@ public class mustang : MonoBehaviour
             rigidbody.AddRelativeTorque(Vector3.left * velAir * 1f * pitchSens * (0f - controlLeftY));
             rigidbody.AddRelativeForce(Vector3.up * velAir * 1f * pitchSens * (0f - controlLeftY));
             rigidbody.AddRelativeTorque(Vector3.up * velAir * 2f * yawSens * controlRightX);
-            // Tailwheel steering falls off as 1/speed. At zero speed the division gives infinity,
-            // or NaN with a centred stick.
-            tailwheel.steerAngle = 1.5f / velAir * (0f - controlRightX);
+            // Tailwheel steering falls off as 1/speed; under a speed of 1 it stays at its value
+            // for 1, so a plane at rest gets no infinity or NaN.
+            tailwheel.steerAngle = 1.5f / Mathf.Max(velAir, 1f) * (0f - controlRightX);
             // The throttle stick runs from -100 to 100, giving a throttle target from 0 to 200.
             throttleLag = 100f + controlRightY;
         }
@@ -420,7 +420,7 @@ public class mustang : MonoBehaviour
             rigidbody.AddRelativeTorque(Vector3.left * velAir * 1f * pitchSens * (0f - controlRightY));
             rigidbody.AddRelativeForce(Vector3.up * velAir * 1f * pitchSens * (0f - controlRightY));
             rigidbody.AddRelativeTorque(Vector3.up * velAir * 2f * yawSens * controlLeftX);
-            tailwheel.steerAngle = 1.5f / velAir * (0f - controlLeftX);
+            tailwheel.steerAngle = 1.5f / Mathf.Max(velAir, 1f) * (0f - controlLeftX);
             throttleLag = 100f + controlLeftY;
         }
         throttleDiff = throttleLag - throttle;

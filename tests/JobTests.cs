@@ -46,6 +46,7 @@ public class JobTests
 		Game game = new Game(new[] { "ModeNumber=" + mode });
 		mustang plane = game.plane;
 		game.Run("2");
+		Assert.True(float.IsFinite(plane.tailwheel.steerAngle));
 		Assert.Equal(0f, plane.throttleLag);
 		Assert.Equal(-100f, mode == 1 ? plane.controlRightY : plane.controlLeftY);
 		game.Run("1 mouse " + rollStick);
@@ -215,6 +216,9 @@ public class JobTests
 		game.plane.mainCamera.transform.position = new Vector3(30f, 0f, -40f);
 		game.Run("1");
 		Assert.Equal(30f, (game.plane.transform.position - game.rig.position).magnitude, 3);
+		game.plane.mainCamera.transform.position = game.plane.transform.position + new Vector3(-100f, -10f, 0f);
+		game.Run("1");
+		Assert.Equal(30f * 10f / Mathf.Sqrt(10100f), game.plane.transform.position.y - game.rig.position.y, 3);
 	}
 
 	[Fact]
@@ -225,5 +229,10 @@ public class JobTests
 		Assert.Equal(10, game.ticks);
 		game.Run("100");
 		Assert.Equal(20, game.ticks);
+		// A Timer that starts with the game clock at 4 s, as in a scene loaded later.
+		Engine.objects.Find(o => o.name == "timer").active = false;
+		new GameObject("lateTimer").AddComponent<Timer>();
+		game.Run("95");
+		Assert.Equal(30, game.ticks);
 	}
 }
