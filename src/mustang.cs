@@ -388,7 +388,6 @@ public class mustang : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        bool playing = true;
         // Speed scales every control torque, so surfaces have no authority at rest.
         velAir = rigidbody.velocity.magnitude;
         pitch = transform.eulerAngles.x;
@@ -465,7 +464,7 @@ public class mustang : MonoBehaviour
         audioTime += Time.deltaTime;
         if (!(audioTime < 2.5f))
         {
-            if (audio1.isPlaying == playing)
+            if (audio1.isPlaying)
             {
                 audio2.Play();
             }
@@ -473,7 +472,7 @@ public class mustang : MonoBehaviour
             {
                 audio1.Play();
             }
-            if (audioIdle1.isPlaying == playing)
+            if (audioIdle1.isPlaying)
             {
                 audioIdle2.Play();
             }
